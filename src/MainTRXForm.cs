@@ -149,7 +149,7 @@ namespace TrxAndroidServer
             PortNumber.Text = NetworkPortNumber.ToString();
 
             var portNames = from port in SerialPort.GetPortNames()
-                            orderby Convert.ToInt32(port.Replace("COM", String.Empty))
+                            orderby port.Length, port
                             select port;
             foreach (var portName in portNames)
             {
