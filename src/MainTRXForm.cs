@@ -89,7 +89,7 @@ namespace TrxAndroidServer
         bool islogging = false;
         bool LoggingEnabled = false;
 
-        int TotalCallCols = 11;
+        int TotalCallCols = 13;
 
         string[] ColData;
         string FolderName;
@@ -2342,7 +2342,7 @@ namespace TrxAndroidServer
             {
                 return;
             }
-            string babylog = FolderName + "\\" + BaseName;
+            string babylog = Path.Combine(FolderName, BaseName);
 
             if (AppendDate)
             {
