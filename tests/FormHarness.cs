@@ -70,7 +70,7 @@ public class FormHarness : IDisposable
 
     public static string FindRoot()
     {
-        string dir = AppDomain.CurrentDomain.BaseDirectory;
+        string dir = Path.GetDirectoryName(typeof(FormHarness).Assembly.Location);
         while (!Directory.Exists(Path.Combine(dir, "stubs")))
         {
             dir = Path.GetDirectoryName(dir);
