@@ -79,6 +79,10 @@ public class StartAndSettingsTests
         using (FormHarness h = new FormHarness("MinToTray=True\n"))
         {
             Form form = h.Open();
+            string about = null;
+            h.OnDialog = dialog => { about = dialog.Text + ": " + string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text)); dialog.Close(); };
+            h.Click("aboutToolStripMenuItem_Click");
+            Assert.Equal("About TRX Android Server: TRX Android Server Version 1.0.0.0 OK", about);
             h.Get<ComboBox>("LCDFontBox").SelectedItem = "Bold";
             Assert.True(h.Get<RichTextBox>("LCDBox").Font.Bold);
             h.Get<TextBox>("tConnLog").Text = "12/10/26 10:00:00 : Connections Began";
