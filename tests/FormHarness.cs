@@ -126,7 +126,10 @@ public class FormHarness : IDisposable
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
+            RedirectStandardError = true,
         });
+        p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Add(e.Data); };
+        p.BeginErrorReadLine();
         p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Add(e.Data); };
         p.BeginOutputReadLine();
         processes.Add(p);
