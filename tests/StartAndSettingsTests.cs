@@ -94,8 +94,7 @@ public class StartAndSettingsTests
             NotifyIcon tray = h.Get<NotifyIcon>("notifyIcon1");
             Assert.True(tray.Visible);
             Assert.Equal("TRX Android Server - OFFLINE", tray.Text);
-            // the form's own way back takes the icon out of the tray (Mono's NotifyIcon finalizer hangs on one left there);
-            // under Mono the window itself stays hidden: see README
+            // the form's own way back takes the icon out of the tray (Mono's NotifyIcon finalizer hangs on one left there)
             h.Call("notifyIcon1_MouseDoubleClick", null, null);
         }
     }
