@@ -38,7 +38,7 @@ namespace TrxAndroidServer
             // btnOK
             // 
             this.btnOK.DialogResult = DialogResult.OK;
-            this.btnOK.Location = new Point(172, 70);
+            this.btnOK.Location = new Point(213, 70);
             this.btnOK.Name = "btnOK";
             this.btnOK.TabIndex = 0;
             this.btnOK.Text = "OK";
@@ -47,7 +47,7 @@ namespace TrxAndroidServer
             // 
             this.AcceptButton = this.btnOK;
             this.CancelButton = this.btnOK;
-            this.ClientSize = new Size(259, 105);
+            this.ClientSize = new Size(300, 105);
             this.Controls.Add(this.labelName);
             this.Controls.Add(this.labelVersion);
             this.Controls.Add(this.btnOK);

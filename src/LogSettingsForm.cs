@@ -119,7 +119,7 @@ namespace TrxAndroidServer
             // LogLimitBox
             // 
             this.LogLimitBox.Location = new Point(100, 90);
-            this.LogLimitBox.Maximum = 1000000;
+            this.LogLimitBox.Maximum = int.MaxValue;
             this.LogLimitBox.Name = "LogLimitBox";
             this.LogLimitBox.Size = new Size(100, 20);
             this.LogLimitBox.TabIndex = 4;

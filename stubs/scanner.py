@@ -58,7 +58,7 @@ def main():
     link = sys.argv[sys.argv.index("--port") + 1] if "--port" in sys.argv else "/dev/ttyUSB0"
     master, slave = os.openpty()
     tty.setraw(slave)
-    if os.path.lexists(link):
+    if os.path.islink(link):
         os.remove(link)
     os.symlink(os.ttyname(slave), link)
     signal.signal(signal.SIGTERM, lambda *a: sys.exit(0))
