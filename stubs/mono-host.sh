@@ -4,10 +4,10 @@
 #                                            /dev/ttyUSB0 when a scenario is given)
 #   stubs/mono-host.sh test                  build, run the tests, print "N passed, N failed"
 # On $DISPLAY when it is set, else under xvfb-run with the icewm window manager.
-set -eu
+set -eu -o pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 if [ -z "${DISPLAY:-}" ]; then
-    exec xvfb-run -a -s "-screen 0 1280x800x24" bash -c 'icewm >/dev/null 2>&1 & sleep 1; "$0" "$@"' "$0" "$@"
+    exec xvfb-run -a -s "-screen 0 1280x800x24" bash -c 'icewm >/dev/null 2>&1 & sleep 1; bash "$0" "$@"' "$0" "$@"
 fi
 lib=$root/stubs/lib
 mkdir -p "$lib"
@@ -31,10 +31,9 @@ test)
     log=$(mktemp)
     status=0
     dotnet test "$root/tests/TrxAndroidServer.Tests.csproj" 2>&1 | tee "$log" || status=1
-    passed=$(sed -n 's/.*Passed: *\([0-9]*\).*/\1/p' "$log" | tail -1)
-    failed=$(sed -n 's/.*Failed: *\([0-9]*\),.*/\1/p' "$log" | tail -1)
-    echo "${passed:-0} passed, ${failed:-0} failed"
-    [ "${passed:-0}" -gt 0 ] && [ "${failed:-0}" -eq 0 ] || status=1
+    summary=$(sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\),.*/\2 passed, \1 failed/p' "$log" | tail -1)
+    [ -n "$summary" ] || { echo "the test run did not finish"; summary="0 passed, 1 failed"; status=1; }
+    echo "$summary"
     rm -f "$log"
     exit $status
     ;;

@@ -112,7 +112,7 @@ public class AndroidClientTests
             Assert.True(chunks.Length > 10 && chunks.Count(c => FromInput(c, tone)) >= chunks.Length * 3 / 4, "Listen Locally plays the input");
 
             h.Click("btnStop_Click");
-            FormHarness.Pump(() => false, 1000);
+            h.Settle();
             h.Get<CheckBox>("CompressAudioChkBox").Checked = true;
             h.Click("btnStart_Click");
             client = RunClient(h, "--audio gsm.raw --seconds 2");

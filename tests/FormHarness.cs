@@ -20,6 +20,7 @@ public class FormHarness : IDisposable
     public readonly List<string> Messages = new List<string>();
     public MainTRXForm Form;
     readonly List<Process> processes = new List<Process>();
+    readonly List<Thread> listeners = new List<Thread>();
     readonly System.Windows.Forms.Timer catcher = new System.Windows.Forms.Timer { Interval = 50 };
     public Action<Form> OnDialog = dialog => dialog.Close();
 
@@ -62,6 +63,7 @@ public class FormHarness : IDisposable
     public MainTRXForm Open()
     {
         Form = new MainTRXForm();
+        KeepListener();
         Form.Show();
         MonoHost.PumpSerial(Form);
         Pump(() => false, 300);
@@ -112,6 +114,23 @@ public class FormHarness : IDisposable
     public void Click(string handler)
     {
         Call(handler, null, EventArgs.Empty);
+        KeepListener();
+    }
+
+    void KeepListener()
+    {
+        Thread listener = Get<Thread>("thdListener");
+        if (listener != null && !listeners.Contains(listener))
+        {
+            listeners.Add(listener);
+        }
+    }
+
+    // after Stop: the stopped listener thread calls btnStop_Click once more, through the UI thread,
+    // and touches the form's static state; let it finish before the next Start or the next form
+    public void Settle()
+    {
+        Assert.True(Pump(() => listeners.TrueForAll(t => !t.IsAlive)), "the network listener did not end");
     }
 
     public string Lcd
@@ -153,6 +172,8 @@ public class FormHarness : IDisposable
         catcher.Stop();
         if (Form != null)
         {
+            Click("btnStop_Click");
+            Settle();
             Form.Close();
             Form.Dispose();
             GC.Collect();

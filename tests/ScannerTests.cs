@@ -93,6 +93,7 @@ public class ScannerTests
             Process.Start("kill", "-CONT " + scanner.Id).WaitForExit();
             Assert.Contains("Please check the serial port and try again.", h.Messages[0]);
             Assert.Contains("OFFLINE", h.Lcd);
+            h.Settle();
 
             h.Click("btnStart_Click");
             Assert.True(FormHarness.Pump(() => h.Get<TextBox>("tConnLog").Text.Split('\n').Length > 3 && h.Lcd.Contains("County Fire")));
