@@ -29,9 +29,16 @@ run)
     ;;
 test)
     log=$(mktemp)
-    status=0
-    dotnet test "$root/tests/TrxAndroidServer.Tests.csproj" 2>&1 | tee "$log" || status=1
+    for attempt in 1 2; do
+        status=0
+        dotnet test "$root/tests/TrxAndroidServer.Tests.csproj" 2>&1 | tee "$log" || status=1
+        # Mono 6.8 on arm64 now and then dies of SIGSEGV in the unwinder as a thread exits (see README)
+        grep -q "Test host process crashed" "$log" && [ $attempt = 1 ] || break
+        echo "the test host crashed: running the tests again"
+        pkill -f "$root/stubs/(scanner|android_client).py" || true
+    done
     summary=$(sed -n 's/.*Failed: *\([0-9]*\), Passed: *\([0-9]*\),.*/\2 passed, \1 failed/p' "$log" | tail -1)
+    grep -q "Test Run Aborted" "$log" && summary=""
     [ -n "$summary" ] || { echo "the test run did not finish"; summary="0 passed, 1 failed"; status=1; }
     echo "$summary"
     rm -f "$log"

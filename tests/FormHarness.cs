@@ -70,7 +70,7 @@ public class FormHarness : IDisposable
         return Form;
     }
 
-    public static string FindRoot()
+    static string FindRoot()
     {
         string dir = Path.GetDirectoryName(typeof(FormHarness).Assembly.Location);
         while (!Directory.Exists(Path.Combine(dir, "stubs")))
