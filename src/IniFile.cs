@@ -22,10 +22,9 @@ namespace TrxAndroidServer
         {
             foreach (string line in ReadLines())
             {
-                int eq = line.IndexOf('=');
-                if (eq > 0 && line.Substring(0, eq).Trim() == Key)
+                if (KeyOf(line) == Key)
                 {
-                    return line.Substring(eq + 1).Trim();
+                    return line.Substring(line.IndexOf('=') + 1).Trim();
                 }
             }
             return "";
@@ -34,7 +33,7 @@ namespace TrxAndroidServer
         public void Write(string Key, string Value)
         {
             List<string> lines = ReadLines();
-            int at = lines.FindIndex(l => l.IndexOf('=') > 0 && l.Substring(0, l.IndexOf('=')).Trim() == Key);
+            int at = lines.FindIndex(l => KeyOf(l) == Key);
             if (at >= 0)
             {
                 lines[at] = Key + "=" + Value;
@@ -44,6 +43,12 @@ namespace TrxAndroidServer
                 lines.Add(Key + "=" + Value);
             }
             File.WriteAllLines(Path, lines);
+        }
+
+        private static string KeyOf(string line)
+        {
+            int eq = line.IndexOf('=');
+            return eq > 0 ? line.Substring(0, eq).Trim() : null;
         }
 
         private List<string> ReadLines()
