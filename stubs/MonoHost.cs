@@ -1,6 +1,6 @@
 // Host shim for running TrxAndroidServer under Mono on Linux; not part of the program (see README.md).
 // It maps gdi32.dll to the gdi32 stand-in (libgdi32.so) and, since Mono 6.8 never raises
-// SerialPort.DataReceived, starts MonoSerialPump for a form's serial port each time it is opened.
+// SerialPort.DataReceived, starts MonoSerialPump for MainTRXForm's serial port each time it is opened.
 // Main runs the program's own Main: the real MainTRXForm, nothing of its own.
 using System;
 using System.IO.Ports;
@@ -50,10 +50,13 @@ public static class MonoHost
         EventHandler first = null;
         first = (s, e) =>
         {
-            Application.Idle -= first;
             foreach (Form form in Application.OpenForms)
             {
-                PumpSerial(form);
+                if (form is MainTRXForm)   // not a message box shown while it is being made (Auto Start)
+                {
+                    Application.Idle -= first;
+                    PumpSerial(form);
+                }
             }
         };
         Application.Idle += first;
