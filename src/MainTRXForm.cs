@@ -221,8 +221,14 @@ namespace TrxAndroidServer
             {
                 try
                 {
-                    read = NetworkReader.Read(data, 0, 9);
-                    //should be 9 or more big
+                    byte[] received = NetworkReader.ReadBytes(9);
+                    received.CopyTo(data, 0);
+                    read = received.Length;
+                    //should be 9 or more big, fewer only when the client has closed
+                    if (read < 9)
+                    {
+                        throw new EndOfStreamException();
+                    }
                     if (read == 9)
                     {
                         if (data[0] == 'k')

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -40,6 +42,14 @@ public class AndroidClientTests
             Assert.Contains("127.0.0.1:", log.Text);
 
             FormHarness.Pump(() => false, 1000);   // the listener takes up to half a second to listen again
+            // a client that shuts its sending side has gone too: the server reads the end of its stream
+            using (TcpClient quiet = new TcpClient("127.0.0.1", 18086))
+            {
+                quiet.Client.Shutdown(SocketShutdown.Send);
+                Assert.True(FormHarness.Pump(() => Regex.Matches(log.Text, "Client Disconnected").Count == 2), log.Text);
+            }
+
+            FormHarness.Pump(() => false, 1000);
             Assert.True(FormHarness.Has(RunClient(h, "--request --seconds 1"), "R remote=1"), "the next client is accepted");
         }
     }
