@@ -1159,7 +1159,7 @@ namespace TrxAndroidServer
             {
                 Console.WriteLine("Connecting to the Network Client");
             }
-            NetStream = new NetworkStream((Socket)nSockets[nSockets.Count - 1]);
+            NetStream = new NetworkStream((Socket)nSockets[nSockets.Count - 1], true);
             NetworkStreamWriter = new BinaryWriter(NetStream);
             if (isDebuging)
             {
@@ -1369,7 +1369,11 @@ namespace TrxAndroidServer
 
             if (readSvc != null)
             {
-                readSvc.Abort();
+                // the read service resets from its own catch: it ends by itself, after the stream is closed
+                if (readSvc != Thread.CurrentThread)
+                {
+                    readSvc.Abort();
+                }
                 readSvc = null;
             }
 
