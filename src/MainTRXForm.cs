@@ -1143,7 +1143,10 @@ namespace TrxAndroidServer
                 {
                     Console.WriteLine("Listener thread exception: " + ex.Message);
                 }
-                btnStop_Click(null, null);
+                if (!KillThreads)
+                {
+                    btnStop_Click(null, null);
+                }
             }
 
             if (isDebuging)

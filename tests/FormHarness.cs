@@ -126,8 +126,7 @@ public class FormHarness : IDisposable
         }
     }
 
-    // after Stop: the stopped listener thread calls btnStop_Click once more, through the UI thread,
-    // and touches the form's static state; let it finish before the next Start or the next form
+    // after Stop: let the stopped listener thread end before the next Start or the next form
     public void Settle()
     {
         Assert.True(Pump(() => listeners.TrueForAll(t => !t.IsAlive)), "the network listener did not end");
