@@ -341,8 +341,11 @@ namespace TrxAndroidServer
             {
                 if (connected && NetworkStreamWriter != null)
                 {
-                    NetworkStreamWriter.Write(data, 0, data.Length);
-                    NetworkStreamWriter.Flush();
+                    lock (this)
+                    {
+                        NetworkStreamWriter.Write(data, 0, data.Length);
+                        NetworkStreamWriter.Flush();
+                    }
                 }
             }
             catch (Exception ex)
