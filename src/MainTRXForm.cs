@@ -700,18 +700,18 @@ namespace TrxAndroidServer
                     {
                         if (ComBuff[y + 1] == commands[z])
                         {
-                            if ( ((y + 1 + legnths[z] + 2) <= ComBuffEnd) &&
+                            if ( ((y + 1 + legnths[z] + 3) <= ComBuffEnd) &&
                                     ComBuff[y + 1 + legnths[z] + 1] == 0x03 &&
                                     CreatePacketChecksum(ComBuff, y + 1, (y + 1 + legnths[z] + 1), ComBuff[y + 1 + legnths[z] + 2]))
                             {
                                 // copy out this buffer
                                 Array.Copy(ComBuff, y, response, 0, 1 + legnths[z] + 2);
                                 //now compress the buffer to remove ourselves
-                                if (ComBuffEnd - ((y + 1 + legnths[z] + 2)) > 0)
+                                if (ComBuffEnd - ((y + 1 + legnths[z] + 3)) > 0)
                                 {
-                                    Array.Copy(ComBuff, y + 1 + legnths[z] + 2, ComBuff, 0, ComBuffEnd - ((y + 1 + legnths[z] + 2)));
+                                    Array.Copy(ComBuff, y + 1 + legnths[z] + 3, ComBuff, 0, ComBuffEnd - ((y + 1 + legnths[z] + 3)));
                                 }
-                                ComBuffEnd -= ((y + 1 + legnths[z] + 2));
+                                ComBuffEnd -= ((y + 1 + legnths[z] + 3));
                                 Process_SerialResponse();
                             }
                         }
