@@ -2172,11 +2172,10 @@ namespace TrxAndroidServer
             Marshal.Copy(bArrial, 0, ptrData, (int)dataLength);
             uint cFonts = 0;
             AddFontMemResourceEx(ptrData, (uint)bArrial.Length, IntPtr.Zero, ref cFonts);
-            PrivateFontCollection pfc = new PrivateFontCollection();
+            pfc = new PrivateFontCollection();
             pfc.AddMemoryFont(ptrData, (int)dataLength);
             ffB = pfc.Families[0];
             fontB = new Font(ffB, 14.5F, FontStyle.Bold);
-            Marshal.FreeCoTaskMem(ptrData);
 
             //hello and goodbye
             bArrial = Resources.ScannerFont;
@@ -2185,11 +2184,10 @@ namespace TrxAndroidServer
             Marshal.Copy(bArrial, 0, ptrData, (int)dataLength);
             cFonts = 0;
             AddFontMemResourceEx(ptrData, (uint)bArrial.Length, IntPtr.Zero, ref cFonts);
-            PrivateFontCollection pfc2 = new PrivateFontCollection();
+            pfc2 = new PrivateFontCollection();
             pfc2.AddMemoryFont(ptrData, (int)dataLength);
             ffR = pfc2.Families[0];
             fontR = new Font(ffR, 14.5F);
-            Marshal.FreeCoTaskMem(ptrData);
 
             //hello and goodbye
             bArrial = Resources.ScannerFontLt;
@@ -2198,12 +2196,15 @@ namespace TrxAndroidServer
             Marshal.Copy(bArrial, 0, ptrData, (int)dataLength);
             cFonts = 0;
             AddFontMemResourceEx(ptrData, (uint)bArrial.Length, IntPtr.Zero, ref cFonts);
-            PrivateFontCollection pfc3 = new PrivateFontCollection();
+            pfc3 = new PrivateFontCollection();
             pfc3.AddMemoryFont(ptrData, (int)dataLength);
             ffL = pfc3.Families[0];
             fontL = new Font(ffL, 14.5F);
-            Marshal.FreeCoTaskMem(ptrData);
         }
+        // a private font collection reads its fonts from the memory given to it for as long as it lives
+        static PrivateFontCollection pfc;
+        static PrivateFontCollection pfc2;
+        static PrivateFontCollection pfc3;
         static FontFamily ffR;
         static FontFamily ffB;
         static FontFamily ffL;
