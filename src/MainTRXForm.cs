@@ -1190,7 +1190,7 @@ namespace TrxAndroidServer
             {
                 if (isDebuging)
                 {
-                    Console.WriteLine("Killed in main loop, here'NetStream why:");
+                    Console.WriteLine("Killed in main loop, here's why:");
                     Console.WriteLine(ex.Message);
                 }
                 resetNetworking();
