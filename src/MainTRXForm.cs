@@ -142,8 +142,8 @@ namespace TrxAndroidServer
 
             if (AudioSource != "")
             {
-                int foundrxmode = AudioSrcList.FindString(AudioSource);
-                AudioSrcList.SelectedIndex = foundrxmode;
+                int foundsource = AudioSrcList.FindString(AudioSource);
+                AudioSrcList.SelectedIndex = foundsource;
             }
 
             PortNumber.Text = NetworkPortNumber.ToString();
@@ -164,8 +164,8 @@ namespace TrxAndroidServer
 
             if (fontBox != "")
             {
-                int foundrxmode = LCDFontBox.FindString(fontBox);
-                LCDFontBox.SelectedIndex = foundrxmode;
+                int foundfont = LCDFontBox.FindString(fontBox);
+                LCDFontBox.SelectedIndex = foundfont;
             }
 
             isactive = false;
@@ -2166,36 +2166,36 @@ namespace TrxAndroidServer
 
         public static void LoadFont()
         {
-            byte[] bArrial = Resources.ScannerFontBold;
+            byte[] fontData = Resources.ScannerFontBold;
             uint dataLength = (uint)Resources.ScannerFontBold.Length;
             IntPtr ptrData = Marshal.AllocCoTaskMem((int)dataLength);
-            Marshal.Copy(bArrial, 0, ptrData, (int)dataLength);
+            Marshal.Copy(fontData, 0, ptrData, (int)dataLength);
             uint cFonts = 0;
-            AddFontMemResourceEx(ptrData, (uint)bArrial.Length, IntPtr.Zero, ref cFonts);
+            AddFontMemResourceEx(ptrData, (uint)fontData.Length, IntPtr.Zero, ref cFonts);
             pfc = new PrivateFontCollection();
             pfc.AddMemoryFont(ptrData, (int)dataLength);
             ffB = pfc.Families[0];
             fontB = new Font(ffB, 14.5F, FontStyle.Bold);
 
             //hello and goodbye
-            bArrial = Resources.ScannerFont;
+            fontData = Resources.ScannerFont;
             dataLength = (uint)Resources.ScannerFont.Length;
             ptrData = Marshal.AllocCoTaskMem((int)dataLength);
-            Marshal.Copy(bArrial, 0, ptrData, (int)dataLength);
+            Marshal.Copy(fontData, 0, ptrData, (int)dataLength);
             cFonts = 0;
-            AddFontMemResourceEx(ptrData, (uint)bArrial.Length, IntPtr.Zero, ref cFonts);
+            AddFontMemResourceEx(ptrData, (uint)fontData.Length, IntPtr.Zero, ref cFonts);
             pfc2 = new PrivateFontCollection();
             pfc2.AddMemoryFont(ptrData, (int)dataLength);
             ffR = pfc2.Families[0];
             fontR = new Font(ffR, 14.5F);
 
             //hello and goodbye
-            bArrial = Resources.ScannerFontLt;
+            fontData = Resources.ScannerFontLt;
             dataLength = (uint)Resources.ScannerFontLt.Length;
             ptrData = Marshal.AllocCoTaskMem((int)dataLength);
-            Marshal.Copy(bArrial, 0, ptrData, (int)dataLength);
+            Marshal.Copy(fontData, 0, ptrData, (int)dataLength);
             cFonts = 0;
-            AddFontMemResourceEx(ptrData, (uint)bArrial.Length, IntPtr.Zero, ref cFonts);
+            AddFontMemResourceEx(ptrData, (uint)fontData.Length, IntPtr.Zero, ref cFonts);
             pfc3 = new PrivateFontCollection();
             pfc3.AddMemoryFont(ptrData, (int)dataLength);
             ffL = pfc3.Families[0];
