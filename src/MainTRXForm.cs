@@ -773,7 +773,7 @@ namespace TrxAndroidServer
                 default:
                     if (isDebuging)
                     {
-                        Console.WriteLine("Unknown Packet Received:" + BitConverter.ToString(response, 0, response.Count<byte>()));
+                        Console.WriteLine("Unknown Packet Received:" + BitConverter.ToString(response, 0, response.Length));
                     }
                     break;
             }

@@ -36,7 +36,7 @@ namespace TrxAndroidServer
         }
         public int LE2INT(byte[] data)
         {
-            return (int)((data[3] << 24) | (data[2] << 16) | (data[1] << 8) | data[0]);
+            return (data[3] << 24) | (data[2] << 16) | (data[1] << 8) | data[0];
         }
         public byte[] INT2LE(int data)
         {
